@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class text_box_logic : MonoBehaviour {
+
+    private global_variables variable_script;
+    private GameObject gameManager;
+	// Use this for initialization
+	void Start () {
+        gameManager = GameObject.FindGameObjectWithTag("GameController").gameObject;
+        variable_script = gameManager.GetComponent<global_variables>();
+    
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        if (variable_script.InCutscene)
+        {
+            GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 25f);
+            transform.SetAsFirstSibling();
+        }
+	}
+}
