@@ -21,6 +21,11 @@ public class platform_logic : MonoBehaviour {
 	void Update () {
         if (transcendable && variable_script.movingUp)
         {
+            collider2D.enabled = false;
+        }
+        else
+        {
+            collider2D.enabled = true;
         }
 	}
 }

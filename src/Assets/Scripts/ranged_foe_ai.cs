@@ -143,10 +143,14 @@ public class ranged_foe_ai : MonoBehaviour
                 transform.localScale = new Vector3(1, 1, 1);
                 rigidbody2D.velocity = new Vector2(foe_speed, currentvelocity_y);
             }
-            else
+            else if (horz_move == h_state.left)
             {
                 transform.localScale = new Vector3(-1, 1, 1);
                 rigidbody2D.velocity = new Vector2(-foe_speed, currentvelocity_y);
+            }
+            else
+            {
+                rigidbody2D.velocity = new Vector2(0f, currentvelocity_y);
             }
 
             if (vert_move == v_state.up && ai_can_jump)
