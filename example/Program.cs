@@ -65,6 +65,7 @@ public static class Level
         Body("archer", "enemy", 45f, -1.9f, 0.5f, 0.8f).AddComponent<ranged_foe_ai>().ArrowFab = arrow.GetComponent<Rigidbody2D>();
 
         Make("cutscene trigger", "cutscene_trigger", 92.75f, -1.3f, 0.5f, 2f).GetComponent<BoxCollider2D>().isTrigger = true;
+        // the hero stands solid just past the trigger, so the player stops there in the cutscene
         GameObject hero = Make("hero", "Untagged", 93.4f, -1.8f, 0.8f, 1f);
         hero.AddComponent<Hero_Logic>();
         hero.transform.localScale = new Vector3(-1, 1, 1);
