@@ -166,6 +166,11 @@ public class JobTests
         Assert.Equal(stand, archer.transform.position.x);
         Level.Run("wait 60");
         Assert.Empty(Tagged("projectile", "arrow"));
+
+        // out of range again, it walks once its shot is over
+        archer.transform.position = new Vector3(6f, -1.9f, 0f);
+        Until("wait 1", () => Velocity(archer).x == -2f);
+        Assert.False(archer.GetComponent<Animator>().GetBool("enemy_firing"));
     }
 
     [Fact]
@@ -252,6 +257,7 @@ public class JobTests
             {
                 fell = Engine.time - start;
                 Assert.Equal(94.5f, hero.transform.position.x);
+                Assert.False(boss.GetComponent<Animator>().GetBool("eat_trigger"));
             }
             Level.Run("wait 1");
         }
@@ -259,6 +265,7 @@ public class JobTests
         Assert.Equal("Sidekick: Well, what the hell do I do now?...", lines[5]);
         Assert.Equal(8f, moved, 1);
         Assert.Equal(9f, fell, 1);
+        Assert.Equal(180f, hero.transform.eulerAngles.z);
         Assert.Equal(17f, Engine.time - start, 1);
         Find();
         Assert.False(variables.InCutscene);

@@ -4,6 +4,7 @@ public class Hero_Logic : MonoBehaviour {
 
 	private global_variables variable_script;
 	private GameObject gameManager;
+	private bool Invoking;
 
 
 	// Use this for initialization
@@ -15,8 +16,9 @@ public class Hero_Logic : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	    if (variable_script.dialoguePosition == 3)
+	    if (variable_script.dialoguePosition == 3 && !Invoking)
         {
+            Invoking = true;
             transform.localScale = new Vector3(1, 1, 1);
             Invoke("dead", 3f);
         }

@@ -5,6 +5,7 @@ public class boss_logic : MonoBehaviour {
     private global_variables variable_script;
     private GameObject gameManager;
     Animator animator;
+    private bool Invoking;
 
 	// Use this for initialization
 	void Start () {
@@ -18,8 +19,9 @@ public class boss_logic : MonoBehaviour {
 	void Update () {
 
 
-        if (variable_script.dialoguePosition == 3)
+        if (variable_script.dialoguePosition == 3 && !Invoking)
         {
+            Invoking = true;
             Invoke("move", 2f);
             Invoke("stop_anim", 2.8f);
         }

@@ -165,6 +165,8 @@ public class ranged_foe_ai : MonoBehaviour
     void ResetFire ()
     {
         arrow_fire = false;
+        firing = false;
+        animator.SetBool("enemy_firing", false);
     }
 
     void ChangeColor()
