@@ -3,9 +3,7 @@ using UnityEngine;
 public class NOTES : MonoBehaviour {
 
 	// Use this for initialization
-	void Start (
-
-        ) {
+	void Start () {
 
 	}
 	
