@@ -165,8 +165,7 @@ public class basic_movement : MonoBehaviour {
                     rock_position_x = transform.position.x - own_collider.size.x / 2 - 0.2f;
                 }
 
-                Rigidbody2D RockInstance;
-                RockInstance = Instantiate(RockFab, new Vector3(rock_position_x, transform.position.y + own_collider.size.x / 4, 0f), Quaternion.identity) as Rigidbody2D;
+                Instantiate(RockFab, new Vector3(rock_position_x, transform.position.y + own_collider.size.x / 4, 0f), Quaternion.identity);
                 variable_script.rockFire = true;
 
 
@@ -178,9 +177,7 @@ public class basic_movement : MonoBehaviour {
             }
             else
             {
-                double cameraOffsetY;
-                cameraOffsetY = (-0.11 - (transform.position.y));
-                Camera.transform.localPosition = new Vector3(0f, (float)cameraOffsetY, -10f);
+                Camera.transform.localPosition = new Vector3(0f, (float)(-0.11 - transform.position.y), -10f);
             }
         }
 	}

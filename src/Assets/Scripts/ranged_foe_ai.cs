@@ -55,7 +55,6 @@ public class ranged_foe_ai : MonoBehaviour
 
     void FireArrow()
     {
-        Rigidbody2D ArrowInstance;
         if (player.transform.position.x > transform.position.x)
         {
             transform.localScale = new Vector3(-1, 1, 1);
@@ -79,7 +78,7 @@ public class ranged_foe_ai : MonoBehaviour
 
         variable_script.arrowProjection.Set(arrow_x, arrow_y);
 
-        ArrowInstance = Instantiate(ArrowFab, new Vector3(arrow_position_x, transform.position.y + own_collider.size.x / 4, 0f), Quaternion.identity) as Rigidbody2D;
+        Instantiate(ArrowFab, new Vector3(arrow_position_x, transform.position.y + own_collider.size.x / 4, 0f), Quaternion.identity);
 
     }
 

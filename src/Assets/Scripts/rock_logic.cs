@@ -27,7 +27,7 @@ public class rock_logic : MonoBehaviour {
     {
         //dust effect here
 
-        GameObject dust_instance = Instantiate(dust_system, new Vector3(transform.position.x, transform.position.y - 0.1f, 0f), Quaternion.identity) as GameObject;
+        Instantiate(dust_system, new Vector3(transform.position.x, transform.position.y - 0.1f, 0f), Quaternion.identity);
 
         Invoke("ResetRockValue", .5f);
         Destroy(gameObject, .5f);
